@@ -143,7 +143,7 @@ namespace zenvetix
                             StartPrint(itemObj);
                         }
                     }
-                    else if (type == "PriceTag")
+                    else if (type.StartsWith("PriceTag"))
                     {
                         foreach (JObject itemObj in obj["items"])
                         {
@@ -187,7 +187,12 @@ namespace zenvetix
                 paginatorToUse = ((IDocumentPaginatorSource)doc).DocumentPaginator;
             }
 
-            pdlg.PrintDocument(paginatorToUse, "打印");
+            string printCount = AppSettingsUtils.Get("printCount");
+            int count = string.IsNullOrEmpty(printCount) ? 1 : int.Parse(printCount);
+            for (int i = 0; i < count; i++)
+            {
+                pdlg.PrintDocument(paginatorToUse, "打印");
+            }
         }
     }
 }

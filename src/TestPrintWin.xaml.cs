@@ -43,7 +43,7 @@ namespace zenvetix
             {
                 JObject obj = new JObject();
                 obj["printType"] = "PriceTag";
-                obj["productInfo"] = pInfo;
+                obj["items"] = new JArray(pInfo);
                 jo.printDoc(obj.ToString());
             }
         }
@@ -67,7 +67,7 @@ namespace zenvetix
             {
                 JObject obj = new JObject();
                 obj["printType"] = "BarCode";
-                obj["productInfo"] = pInfo;
+                obj["items"] = new JArray(pInfo);
                 jo.printDoc(obj.ToString());
             }
         }
@@ -88,7 +88,7 @@ namespace zenvetix
             {
                 JObject obj = new JObject();
                 obj["printType"] = "PriceTagAiBao";
-                obj["productInfo"] = pInfo;
+                obj["items"] = new JArray(pInfo);
                 jo.printDoc(obj.ToString());
             }
         }
