@@ -45,7 +45,7 @@ namespace CefSharp.Wpf
     {
         private string address;
 
-        public Dictionary<string, object> JsObjects { get; } = new Dictionary<string, object>();
+        private readonly Dictionary<string, object> jsObjects = new Dictionary<string, object>();
 
         // Raised by the real browser when a page fails to load; a stand-in that loads nothing never
         // raises it.
@@ -65,7 +65,7 @@ namespace CefSharp.Wpf
 
         public void RegisterJsObject(string name, object objectToBind)
         {
-            JsObjects[name] = objectToBind;
+            jsObjects[name] = objectToBind;
         }
 
         public IBrowser GetBrowser()
