@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using Common;
 using System.Diagnostics;
@@ -33,8 +34,10 @@ namespace zenvetix
             Process[] aPro = Process.GetProcessesByName("zenvetix");
             if (aPro.Length > 1)
             {
-                ShowWindowAsync(aPro[0].MainWindowHandle, WS_SHOWNORMAL); //显示
-                SetForegroundWindow(aPro[0].MainWindowHandle);//当到最前端    
+                // The list's order is arbitrary; the other copy is the one that is not this process.
+                Process other = aPro.First(p => p.Id != Process.GetCurrentProcess().Id);
+                ShowWindowAsync(other.MainWindowHandle, WS_SHOWNORMAL); //显示
+                SetForegroundWindow(other.MainWindowHandle);//当到最前端    
                 Application.Current.Shutdown();
                 // Exit ends the process at once. Shutdown alone would let OnStartup go on, so the
                 // return is never reached.

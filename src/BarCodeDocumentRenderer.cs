@@ -26,8 +26,9 @@ namespace zenvetix
             var image = ((System.Windows.Controls.Image)(doc.FindName("imgBarCode")));
             TextBlock txtName = ((TextBlock)doc.FindName("txtName"));
             txtName.Text = (string)data["name"];
-            // A missing "code" gives null and throws at Length.
+            // A missing "code" gives null and throws at Replace.
             string code = (string)data["code"];
+            code = code.Replace("\r", "");
             // Only 13-character codes get a barcode image; otherwise imgBarCode keeps its previous
             // source.
             if (code.Length == 13)
@@ -36,13 +37,13 @@ namespace zenvetix
                 oEAN13.Magnify = 1;
                 oEAN13.Heigth = 40;
                 oEAN13.FontSize = 16;
-                code = code.Replace("\r", "");
                 Bitmap oBitmap = oEAN13.GetCodeImage(code);
                 // GetHbitmap creates a GDI bitmap that garbage collection does not release. The
                 // BitmapSource copies it, so it is deleted right after.
                 IntPtr hBitmap = oBitmap.GetHbitmap();
                 BitmapSource wpfBitmap = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hBitmap);
+                oBitmap.Dispose();
                 image.Source = wpfBitmap;
             }
         }

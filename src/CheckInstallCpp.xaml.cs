@@ -34,7 +34,7 @@ namespace zenvetix
             Windows2003 = 252,
             WindowsVista = 260,
             Windows7 = 261,
-            Windows8 = 271
+            Windows8 = 262
         }
         public static int GetOSBit()
         {
@@ -76,17 +76,19 @@ namespace zenvetix
 
         private void hlInstall_Click(object sender, RoutedEventArgs e)
         {
-            Start("vcredist_x86.exe");
-            btnStart.Visibility = Visibility.Visible;
+            if (Start("vcredist_x86.exe"))
+            {
+                btnStart.Visibility = Visibility.Visible;
+            }
         }
         /// <summary>
         /// 安装框架
         /// </summary>
         /// <param name="appName"></param>
-        public static void Start(string appName)
+        public static bool Start(string appName)
         {
-            // Shows the warning and tries again after each failed launch; returns only once the
-            // installer has started, without waiting for it to finish.
+            // Shows the warning and returns false when the launch fails; true once the installer
+            // has started, without waiting for it to finish.
             while (true)
             {
                 try
@@ -96,10 +98,11 @@ namespace zenvetix
                 catch (Exception)
                 {
                     MessageBox.Show("必须要安装此插件才能运行本程序！", "提示", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    continue;
+                    return false;
                 }
                 break;
             }
+            return true;
         }
 
         private void btnStart_Click(object sender, RoutedEventArgs e)

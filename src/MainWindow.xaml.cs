@@ -90,7 +90,7 @@ namespace zenvetix
 
         private void WebView_LoadError(object sender, LoadErrorEventArgs e)
         {
-            MsgBox.Show(e.FailedUrl+"   ===== "+e.ErrorText, "错误", MessageIconType.FAIL, MessageButtonType.DONE);
+            Dispatcher.BeginInvoke(new Action(() => MsgBox.Show(e.FailedUrl+"   ===== "+e.ErrorText, "错误", MessageIconType.FAIL, MessageButtonType.DONE)));
         }
 
         private void showView()
@@ -99,6 +99,16 @@ namespace zenvetix
             if (!isConnection)
             {
                 image.Visibility = Visibility.Visible;
+                if (webView != null)
+                {
+                    webView.Visibility = Visibility.Hidden;
+                }
+                return;
+            }
+            image.Visibility = Visibility.Hidden;
+            // The browser is null when its setup failed; that error has been shown.
+            if (webView == null)
+            {
                 return;
             }
             webView.Visibility = Visibility.Visible;
@@ -121,7 +131,7 @@ namespace zenvetix
 
         private void miRefresh_Click(object sender, RoutedEventArgs e)
         {
-            webView.GetBrowser().Reload();
+            webView?.GetBrowser().Reload();
         }
 
         private void Window_Closed(object sender, EventArgs e)

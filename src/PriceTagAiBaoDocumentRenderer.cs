@@ -32,6 +32,7 @@ namespace zenvetix
             string unit = (string)data.Property("unit") != null ? (string)data["unit"] : "个";
             TextBlock txtUnit = ((TextBlock)doc.FindName("txtUnit"));
             txtUnit.Text = unit;
+            code = code.Replace("\r", "");
             if (code.Length == 13)
             {
                 EAN13 oEAN13 = new EAN13();
@@ -39,13 +40,13 @@ namespace zenvetix
                 // A smaller barcode than the plain barcode label (30 high, font 14).
                 oEAN13.Heigth = 30;
                 oEAN13.FontSize = 14;
-                code = code.Replace("\r", "");
                 Bitmap oBitmap = oEAN13.GetCodeImage(code);
                 // The GDI handle must be freed by DeleteObject after conversion, or it leaks on
                 // every tag.
                 IntPtr hBitmap = oBitmap.GetHbitmap();
                 BitmapSource wpfBitmap = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hBitmap);
+                oBitmap.Dispose();
                 image.Source = wpfBitmap;
             }
 

@@ -25,17 +25,18 @@ namespace zenvetix
             //文字版式barCode,使用ean13编码创建条形码
             string barCode = (string)data["code"];
             //纯数字，无特色文字插入的字符串为ean13字符串
+            barCode = barCode.Replace("\r", "");
             if (barCode.Length == 13)
             {
                 EAN13 eANCode = new EAN13();
                 eANCode.Magnify = 1;
                 eANCode.Heigth = 40;
                 eANCode.FontSize = 16;
-                barCode = barCode.Replace("\r", "");
                 Bitmap map = eANCode.GetCodeImage(barCode);
                 IntPtr hbitmap = map.GetHbitmap();
                 BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(hbitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hbitmap);
+                map.Dispose();
                 barCodeImg.Source = bitmapSource;
             }
             TextBlock txtPrice = (TextBlock)doc.FindName("txtPrice");

@@ -29,7 +29,7 @@ namespace zenvetix
                         string text = ((object)item[column]).ToString();
                         // Only JSON numbers count as numeric. A numeric string stays left-aligned
                         // and unrounded.
-                        Type type = (column != null && item[column] != null) ? ((JValue)item[column]).Value.GetType() : null;
+                        Type type = (column != null && item[column] != null) ? ((JValue)item[column]).Value?.GetType() : null;
                         bool isNum = type == typeof(double) || type == typeof(int) || type == typeof(Int64);
                         if (isNum)
                         {

@@ -26,7 +26,7 @@ namespace zenvetix
                     {
                         // A missing key gives an empty, left-aligned cell.
                         string itemFixValue = item[itemName] != null ? item[itemName].ToString() : "";
-                        Type itemType = (itemName != null && item[itemName] != null ? ((JValue)item[itemName]).Value.GetType() : null);
+                        Type itemType = (itemName != null && item[itemName] != null ? ((JValue)item[itemName]).Value?.GetType() : null);
                         // Only JSON numbers count; numbers sent as strings print as given and
                         // left-aligned.
                         bool isNumType = (itemType == typeof(double) || itemType == typeof(int) || itemType == typeof(long));
