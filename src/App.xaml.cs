@@ -35,7 +35,8 @@ namespace zenvetix
             if (aPro.Length > 1)
             {
                 // The list's order is arbitrary; the other copy is the one that is not this process.
-                Process other = aPro.First(p => p.Id != Process.GetCurrentProcess().Id);
+                int currentId = Process.GetCurrentProcess().Id;
+                Process other = aPro.First(p => p.Id != currentId);
                 ShowWindowAsync(other.MainWindowHandle, WS_SHOWNORMAL); //显示
                 SetForegroundWindow(other.MainWindowHandle);//当到最前端    
                 Application.Current.Shutdown();

@@ -89,18 +89,14 @@ namespace zenvetix
         {
             // Shows the warning and returns false when the launch fails; true once the installer
             // has started, without waiting for it to finish.
-            while (true)
+            try
             {
-                try
-                {
-                    Process.Start(appName, "ok");
-                }
-                catch (Exception)
-                {
-                    MessageBox.Show("必须要安装此插件才能运行本程序！", "提示", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    return false;
-                }
-                break;
+                Process.Start(appName, "ok");
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("必须要安装此插件才能运行本程序！", "提示", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return false;
             }
             return true;
         }
