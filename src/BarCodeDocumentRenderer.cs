@@ -23,8 +23,8 @@ namespace zenvetix
 
         public void Render(FlowDocument doc, JObject data)
         {
-            var image = ((System.Windows.Controls.Image)(doc.FindName("imgBarCode")));
-            TextBlock txtName = ((TextBlock)doc.FindName("txtName"));
+            var image = (System.Windows.Controls.Image)doc.FindName("imgBarCode");
+            TextBlock txtName = (TextBlock)doc.FindName("txtName");
             txtName.Text = (string)data["name"];
             // A missing "code" gives null and throws at Replace.
             string code = (string)data["code"];

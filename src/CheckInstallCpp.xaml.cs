@@ -19,7 +19,7 @@ namespace zenvetix
 
         private void loadInfo()
         {
-            tbInfo.Text = CheckInstallCpp.GetOsVersion().ToString() + " " + GetOSBit() + "位";
+            tbInfo.Text = GetOsVersion().ToString() + " " + GetOSBit() + "位";
 
         }
         public enum OsVer

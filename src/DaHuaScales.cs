@@ -45,7 +45,7 @@ namespace zenvetix
                     var name = (string)item["name"];
                     // Price is converted to cents and the int cast truncates, e.g. "12.345" gives
                     // 1234, written "001234".
-                    var price = (int)((decimal.Parse(item["price"].ToString())) * 100);
+                    var price = (int)(decimal.Parse(item["price"].ToString()) * 100);
                     var plu = int.Parse(item["plu"].ToString());
                     var number = int.Parse(item["number"].ToString());
                     // D4, D5, D6 and D2 only pad with zeros. Longer values are written whole,

@@ -93,7 +93,7 @@ namespace zenvetix
             try
             {
                 DaHuaScales.SaveIpSettings(ip, model);
-                DaHuaScales.SavePluFile(int.Parse((arg["custom"]).ToString()), (JArray)arg["items"]);
+                DaHuaScales.SavePluFile(int.Parse(arg["custom"].ToString()), (JArray)arg["items"]);
                 DaHuaScales.StartDownload();
             }
             catch (Exception e)

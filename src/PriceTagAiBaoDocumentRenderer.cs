@@ -23,14 +23,14 @@ namespace zenvetix
 
         public void Render(FlowDocument doc, JObject data)
         {
-            var image = ((System.Windows.Controls.Image)(doc.FindName("imgBarCode")));
-            TextBlock txtName = ((TextBlock)doc.FindName("txtName"));
+            var image = (System.Windows.Controls.Image)doc.FindName("imgBarCode");
+            TextBlock txtName = (TextBlock)doc.FindName("txtName");
             txtName.Text = (string)data["name"];
             string code = (string)data["code"];
             // "个" is used only when the property is absent. A property present with a null value
             // yields null text.
             string unit = (string)data.Property("unit") != null ? (string)data["unit"] : "个";
-            TextBlock txtUnit = ((TextBlock)doc.FindName("txtUnit"));
+            TextBlock txtUnit = (TextBlock)doc.FindName("txtUnit");
             txtUnit.Text = unit;
             code = code.Replace("\r", "");
             if (code.Length == 13)
@@ -50,9 +50,9 @@ namespace zenvetix
                 image.Source = wpfBitmap;
             }
 
-             TextBlock txtPrice = ((TextBlock)doc.FindName("txtPrice"));
+             TextBlock txtPrice = (TextBlock)doc.FindName("txtPrice");
             // The price is shown exactly as it appears in the JSON, with no rounding.
-            txtPrice.Text = "¥ " + data["price"]; ;
+            txtPrice.Text = "¥ " + data["price"];
         }
     }
 }

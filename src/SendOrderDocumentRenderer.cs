@@ -28,7 +28,7 @@ namespace zenvetix
             decimal totalSellPrice = 0;
             decimal totalPrice = 0;
             JArray orderItems = (JArray)data["orderItems"];
-            TableRowGroup productInfoREcords = (doc.FindName("productInfoDetails")) as TableRowGroup;
+            TableRowGroup productInfoREcords = doc.FindName("productInfoDetails") as TableRowGroup;
             foreach (JObject item in orderItems)
             {
                 string name = item["name"].ToString();

@@ -26,7 +26,7 @@ namespace zenvetix
                     foreach (string column in columns)
                     {
                         // Every column must be present in each item, or ToString on null throws.
-                        string text = ((object)item[column]).ToString();
+                        string text = item[column].ToString();
                         // Only JSON numbers count as numeric. A numeric string stays left-aligned
                         // and unrounded.
                         Type type = (column != null && item[column] != null) ? ((JValue)item[column]).Value?.GetType() : null;
@@ -46,22 +46,22 @@ namespace zenvetix
                     group.Rows.Add(row);
                 }
             }
-            Run runTotalOrderPrice = (doc.FindName("totalPrice") as Run);
-            Run runCreateTime = (doc.FindName("createTime") as Run);
+            Run runTotalOrderPrice = doc.FindName("totalPrice") as Run;
+            Run runCreateTime = doc.FindName("createTime") as Run;
 
             // Same rounding as the item cells, e.g. 10.005 gives "10.01".
-            runTotalOrderPrice.Text = Decimal.Round(Decimal.Parse(((object)data["totalPrice"]).ToString()), 2, MidpointRounding.AwayFromZero).ToString();
-            runCreateTime.Text = ((object)data["createTime"]).ToString();
+            runTotalOrderPrice.Text = Decimal.Round(Decimal.Parse(data["totalPrice"].ToString()), 2, MidpointRounding.AwayFromZero).ToString();
+            runCreateTime.Text = data["createTime"].ToString();
 
             Run seller = doc.FindName("txtSeller") as Run;
             Run store = doc.FindName("txtStore") as Run;
             Run stockName = doc.FindName("txtStockName") as Run;
-            stockName.Text = ((object)data["stockName"]).ToString();
-            seller.Text = ((object)data["sellerName"]).ToString();
-            store.Text = ((object)data["storeName"]).ToString();
+            stockName.Text = data["stockName"].ToString();
+            seller.Text = data["sellerName"].ToString();
+            store.Text = data["storeName"].ToString();
 
             Run stockInNo = doc.FindName("txtStockInNo") as Run;
-            stockInNo.Text = ((object)data["stockInNo"]).ToString();
+            stockInNo.Text = data["stockInNo"].ToString();
 
             Paragraph paraProvider = doc.FindName("paraProvider") as Paragraph;
             // The provider block is filled only if providerName exists; then providerPhone and
@@ -71,9 +71,9 @@ namespace zenvetix
                 Run provider = doc.FindName("txtProviderName") as Run;
                 Run providerPhone = doc.FindName("txtProviderPhone") as Run;
                 Run providerAddr = doc.FindName("txtProviderAddr") as Run;
-                provider.Text = ((object)data["providerName"]).ToString();
-                providerPhone.Text = ((object)data["providerPhone"]).ToString();
-                providerAddr.Text = ((object)data["providerAddr"]).ToString();
+                provider.Text = data["providerName"].ToString();
+                providerPhone.Text = data["providerPhone"].ToString();
+                providerAddr.Text = data["providerAddr"].ToString();
             }
             else
             {

@@ -12,7 +12,7 @@ namespace zenvetix
         public void Render(FlowDocument doc, JObject data)
         {
             // data must contain an items array; a missing key throws at Count.
-            JArray items = ((JArray)data["items"]);
+            JArray items = (JArray)data["items"];
             if(items.Count > 0)
             {
                 // Order must match the columns of the template table, one cell per key.
@@ -34,7 +34,7 @@ namespace zenvetix
                         {
                             // Rounded to 2 places, halves away from zero, without padding: 2.345
                             // becomes 2.35, 3 stays 3.
-                            itemFixValue = (Decimal.Round(Decimal.Parse(itemFixValue), 2, MidpointRounding.AwayFromZero)).ToString();
+                            itemFixValue = Decimal.Round(Decimal.Parse(itemFixValue), 2, MidpointRounding.AwayFromZero).ToString();
                         }
                         TableCell tblCell = new TableCell(new Paragraph(new Run(itemFixValue)));
                         tblCell.Style = cellStyle;
@@ -47,7 +47,7 @@ namespace zenvetix
             Run totalPrice = doc.FindName("totalPrice") as Run;
             Run createTime = doc.FindName("createTime") as Run;
             // Same rounding as the item cells: 10.005 becomes 10.01.
-            totalPrice.Text = (Decimal.Round(Decimal.Parse(data["totalPrice"].ToString()), 2, MidpointRounding.AwayFromZero)).ToString();
+            totalPrice.Text = Decimal.Round(Decimal.Parse(data["totalPrice"].ToString()), 2, MidpointRounding.AwayFromZero).ToString();
             // These keys, and the named runs in the template, are required; a missing one throws
             // NullReferenceException.
             createTime.Text = data["createTime"].ToString();
