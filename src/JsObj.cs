@@ -20,8 +20,7 @@ namespace zenvetix
                 configPrinter = AppSettingsUtils.Get("ticketPrint");
                 if (string.IsNullOrEmpty(configPrinter))
                 {
-                    PrinterSettings.StringCollection c = PrinterSettings.InstalledPrinters;
-                    foreach (string pname in c)
+                    foreach (string pname in PrinterSettings.InstalledPrinters)
                     {
                         if (pname.Contains("58"))
                         {
@@ -36,11 +35,9 @@ namespace zenvetix
                 configPrinter = AppSettingsUtils.Get("tagPrint");
                 if (string.IsNullOrEmpty(configPrinter))
                 {
-                    PrinterSettings.StringCollection c = PrinterSettings.InstalledPrinters;
-                    foreach (string pname in c)
+                    foreach (string pname in PrinterSettings.InstalledPrinters)
                     {
-                        bool match = pname.Contains("ZDesigner") || pname.StartsWith("TSC");
-                        if (match)
+                        if (pname.Contains("ZDesigner") || pname.StartsWith("TSC"))
                         {
                             configPrinter = pname;
                             break;

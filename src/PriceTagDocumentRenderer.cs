@@ -18,7 +18,6 @@ namespace zenvetix
         {
             TextBlock txtStoreName = (TextBlock)doc.FindName("txtStoreName");
             txtStoreName.Text = (string)data["storeName"];
-            System.Windows.Controls.Image logoImg = (System.Windows.Controls.Image)doc.FindName("imgLogo");
             System.Windows.Controls.Image barCodeImg = (System.Windows.Controls.Image)doc.FindName("imgBarCode");
             TextBlock txtName = (TextBlock)doc.FindName("txtName");
             txtName.Text = (string)data["name"];

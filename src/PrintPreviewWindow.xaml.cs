@@ -46,8 +46,7 @@ namespace zenvetix
                 // The renderer class needs a parameterless constructor.
                 renderer = (IDocumentRenderer)Activator.CreateInstance(rendererType);
             }
-            FlowDocument doc = LoadDocumentAndRender("/Print/" + tmplName + ".xaml", data, renderer);
-            return doc;
+            return LoadDocumentAndRender("/Print/" + tmplName + ".xaml", data, renderer);
         }
 
         public static Paragraph createImage(string base64Str, string align, int? width, int? height)
@@ -56,8 +55,7 @@ namespace zenvetix
             {
                 Paragraph para = new Paragraph();
                 Image img = new Image();
-                BitmapImage bmpImg = base64StringToImage(base64Str);
-                img.Source = bmpImg;
+                img.Source = base64StringToImage(base64Str);
                 // Any align other than "center" or "right", including null, stays left.
                 img.HorizontalAlignment = HorizontalAlignment.Left;
                 if (align == "center")
@@ -115,7 +113,7 @@ namespace zenvetix
             } else
             {
                 Paragraph para = new Paragraph();
-                para.Inlines.Add(string.IsNullOrEmpty(text) ? "" : text);
+                para.Inlines.Add(text);
                 para.Inlines.FirstInline.FontSize = fontSize;
                 // The second family is used where the first is missing.
                 para.Inlines.FirstInline.FontFamily = new System.Windows.Media.FontFamily("微软雅黑,宋体");

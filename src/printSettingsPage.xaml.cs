@@ -36,8 +36,6 @@ namespace zenvetix
             }
             txtPrintCount.Text = printCount;
 
-            PrintDocument pd = new PrintDocument();
-            string defaultPrinter = pd.PrinterSettings.PrinterName;
             string selectedTicketPrinter = Common.AppSettingsUtils.Get("ticketPrint");
             string selectedTagPrinter = Common.AppSettingsUtils.Get("tagPrint");
             string selectedStylusPrinter = Common.AppSettingsUtils.Get("stylusPrint");
