@@ -12,7 +12,7 @@ namespace zenvetix
     public partial class App : Application
     {
 
-        private const int WS_SHOWNORMAL = 1;
+        private const int SW_SHOWNORMAL = 1;
 
         [DllImport("User32.dll ")]
         private static extern bool ShowWindowAsync(IntPtr hWnd, int cmdShow);
@@ -28,16 +28,16 @@ namespace zenvetix
         /// 检查是否重复打开
         /// </summary>
         /// <returns></returns>
-        private bool CheckReplacateOpen()
+        private bool CheckRepeatedOpen()
         {
             // The count includes this process, so more than one means another copy is running.
-            Process[] aPro = Process.GetProcessesByName("zenvetix");
-            if (aPro.Length > 1)
+            Process[] processes = Process.GetProcessesByName("zenvetix");
+            if (processes.Length > 1)
             {
                 // The list's order is arbitrary; the other copy is the one that is not this process.
                 int currentId = Process.GetCurrentProcess().Id;
-                Process other = aPro.First(p => p.Id != currentId);
-                ShowWindowAsync(other.MainWindowHandle, WS_SHOWNORMAL); //显示
+                Process other = processes.First(p => p.Id != currentId);
+                ShowWindowAsync(other.MainWindowHandle, SW_SHOWNORMAL); //显示
                 SetForegroundWindow(other.MainWindowHandle);//当到最前端    
                 Application.Current.Shutdown();
                 // Exit ends the process at once. Shutdown alone would let OnStartup go on, so the
@@ -51,7 +51,7 @@ namespace zenvetix
         {
            
             //判断程序是否已经启动
-            if (CheckReplacateOpen())
+            if (CheckRepeatedOpen())
             {
                 return;
 

@@ -64,13 +64,13 @@ namespace zenvetix
         public static OsVer GetOsVersion()
         {
             var os = Environment.OSVersion;
-            var pid = os.Platform;
+            var platform = os.Platform;
             var major = os.Version.Major;
             var minor = os.Version.Minor;
             // Joins the platform value, major and minor as decimal digits: Win32NT (2) with 6.1
             // gives "261", which is Windows7. A version with no member, e.g. 10.0 giving 2100,
             // still casts and is shown as a number.
-            string osFlag = pid.GetHashCode().ToString() + major.ToString() + minor.ToString();
+            string osFlag = platform.GetHashCode().ToString() + major.ToString() + minor.ToString();
             return (OsVer)int.Parse(osFlag);
         }
 

@@ -27,15 +27,15 @@ namespace zenvetix
             barCode = barCode.Replace("\r", "");
             if (barCode.Length == 13)
             {
-                EAN13 eANCode = new EAN13();
-                eANCode.Magnify = 1;
-                eANCode.Heigth = 40;
-                eANCode.FontSize = 16;
-                Bitmap map = eANCode.GetCodeImage(barCode);
-                IntPtr hbitmap = map.GetHbitmap();
+                EAN13 eanCode = new EAN13();
+                eanCode.Magnify = 1;
+                eanCode.Heigth = 40;
+                eanCode.FontSize = 16;
+                Bitmap bitmap = eanCode.GetCodeImage(barCode);
+                IntPtr hbitmap = bitmap.GetHbitmap();
                 BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(hbitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                 DeleteObject(hbitmap);
-                map.Dispose();
+                bitmap.Dispose();
                 barCodeImg.Source = bitmapSource;
             }
             TextBlock txtPrice = (TextBlock)doc.FindName("txtPrice");

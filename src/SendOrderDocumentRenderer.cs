@@ -28,7 +28,7 @@ namespace zenvetix
             decimal totalSellPrice = 0;
             decimal totalPrice = 0;
             JArray orderItems = (JArray)data["orderItems"];
-            TableRowGroup productInfoREcords = doc.FindName("productInfoDetails") as TableRowGroup;
+            TableRowGroup productInfoRecords = doc.FindName("productInfoDetails") as TableRowGroup;
             foreach (JObject item in orderItems)
             {
                 string name = item["name"].ToString();
@@ -44,7 +44,7 @@ namespace zenvetix
                 var cell = new TableCell(new Paragraph(new Run(name)));
                 cell.Style = borderedCellStyle;
                 tableRow.Cells.Add(cell);
-                productInfoREcords.Rows.Add(tableRow);
+                productInfoRecords.Rows.Add(tableRow);
 
                 tableRow = new TableRow();
                 Run run = new Run(price + "元 x " + count);
@@ -54,7 +54,7 @@ namespace zenvetix
                 cell = new TableCell(paragraph);
                 cell.Style = borderedCellStyle;
                 tableRow.Cells.Add(cell);
-                productInfoREcords.Rows.Add(tableRow);
+                productInfoRecords.Rows.Add(tableRow);
             }
 
             var payInfo = doc.FindName("summaryInfo") as Section;
@@ -70,9 +70,9 @@ namespace zenvetix
 
             if (allPrice > payMoney)
             {
-                decimal untake = decimal.Round(allPrice - payMoney, 1, MidpointRounding.AwayFromZero);
+                decimal unpaid = decimal.Round(allPrice - payMoney, 1, MidpointRounding.AwayFromZero);
                 payInfo.Blocks.Add(
-                    PrintPreviewWindow.createText("未支付：" + untake + "元", 18)
+                    PrintPreviewWindow.createText("未支付：" + unpaid + "元", 18)
                 );
             }
 
