@@ -74,7 +74,7 @@ namespace zenvetix
             return (OsVer)int.Parse(osFlag);
         }
 
-        private void hlInstall_Click(object sender, RoutedEventArgs e)
+        private void btnInstall_Click(object sender, RoutedEventArgs e)
         {
             if (Start("vcredist_x86.exe"))
             {

@@ -29,7 +29,7 @@ namespace zenvetix
             string debug = AppSettingsUtils.Get("debug");
             if (debug == "true")
             {
-                miText.Visibility = Visibility.Visible;
+                miTestPrint.Visibility = Visibility.Visible;
             }
             App.mainWin = this;
             initView();
@@ -141,7 +141,7 @@ namespace zenvetix
             System.Windows.Application.Current.Shutdown();
         }
 
-        private void miText_Click(object sender, RoutedEventArgs e)
+        private void miTestPrint_Click(object sender, RoutedEventArgs e)
         {
             TestPrintWin win = new TestPrintWin();
             win.ShowDialog();

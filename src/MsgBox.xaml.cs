@@ -43,7 +43,7 @@ namespace zenvetix
             win.Close();
         }
 
-        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             Title +=  App.getVersion();
             setContentInfo();

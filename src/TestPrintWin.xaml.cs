@@ -93,7 +93,7 @@ namespace zenvetix
             }
         }
 
-        private void btnCheckOut_Click(object sender, RoutedEventArgs e)
+        private void btnStockOut_Click(object sender, RoutedEventArgs e)
         {
             JsObj jo = new JsObj();
             JArray ja = new JArray();
@@ -128,7 +128,7 @@ namespace zenvetix
             jo.printDoc(obj.ToString());
         }
 
-        private void btnCheckIn_Click(object sender, RoutedEventArgs e)
+        private void btnStockIn_Click(object sender, RoutedEventArgs e)
         {
             JsObj jo = new JsObj();
             JArray ja = new JArray();

@@ -21,7 +21,7 @@ namespace zenvetix
         /// selected once it is among the items. An empty or missing setting falls back to the first
         /// entry.
         /// </summary>
-        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             cbTagStyle.Items.Add("60mm*40mm");
             cbTagStyle.Items.Add("90mm*40mm");
