@@ -27,8 +27,8 @@ namespace zenvetix
             TextBlock txtName = (TextBlock)doc.FindName("txtName");
             txtName.Text = (string)data["name"];
             string code = (string)data["code"];
-            // "个" is used only when the property is absent. A property present with a null value
-            // yields null text.
+            // "个" is used when the property is absent or null: the string cast of a JProperty reads
+            // its value.
             string unit = (string)data.Property("unit") != null ? (string)data["unit"] : "个";
             TextBlock txtUnit = (TextBlock)doc.FindName("txtUnit");
             txtUnit.Text = unit;
