@@ -35,7 +35,7 @@ namespace zenvetix
             {
                 EAN13 oEAN13 = new EAN13();
                 oEAN13.Magnify = 1;
-                oEAN13.Heigth = 40;
+                oEAN13.Height = 40;
                 oEAN13.FontSize = 16;
                 Bitmap oBitmap = oEAN13.GetCodeImage(code);
                 // GetHbitmap creates a GDI bitmap that garbage collection does not release. The

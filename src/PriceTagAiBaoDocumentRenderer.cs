@@ -38,7 +38,7 @@ namespace zenvetix
                 EAN13 oEAN13 = new EAN13();
                 oEAN13.Magnify = 1;
                 // A smaller barcode than the plain barcode label (30 high, font 14).
-                oEAN13.Heigth = 30;
+                oEAN13.Height = 30;
                 oEAN13.FontSize = 14;
                 Bitmap oBitmap = oEAN13.GetCodeImage(code);
                 // The GDI handle must be freed by DeleteObject after conversion, or it leaks on

@@ -29,7 +29,7 @@ namespace zenvetix
             {
                 EAN13 eanCode = new EAN13();
                 eanCode.Magnify = 1;
-                eanCode.Heigth = 40;
+                eanCode.Height = 40;
                 eanCode.FontSize = 16;
                 Bitmap bitmap = eanCode.GetCodeImage(barCode);
                 IntPtr hbitmap = bitmap.GetHbitmap();

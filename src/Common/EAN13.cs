@@ -28,7 +28,7 @@ namespace Common
         public int Magnify { get; set; } = 1;
 
         /// <summary>Height of the bars in pixels.</summary>
-        public int Heigth { get; set; } = 40;
+        public int Height { get; set; } = 40;
 
         /// <summary>Size in pixels of the digits under the bars.</summary>
         public int FontSize { get; set; } = 12;
@@ -53,7 +53,7 @@ namespace Common
                 int width = Math.Max(barsWidth + 18 * Magnify, textSize.Width);
                 int left = (width - barsWidth) / 2;
 
-                Bitmap bitmap = new Bitmap(width, Heigth + textSize.Height);
+                Bitmap bitmap = new Bitmap(width, Height + textSize.Height);
                 using (Graphics g = Graphics.FromImage(bitmap))
                 {
                     g.Clear(Color.White);
@@ -61,10 +61,10 @@ namespace Common
                     {
                         if (modules[i] == '1')
                         {
-                            g.FillRectangle(Brushes.Black, left + i * Magnify, 0, Magnify, Heigth);
+                            g.FillRectangle(Brushes.Black, left + i * Magnify, 0, Magnify, Height);
                         }
                     }
-                    g.DrawString(text, font, Brushes.Black, (width - textSize.Width) / 2f, Heigth);
+                    g.DrawString(text, font, Brushes.Black, (width - textSize.Width) / 2f, Height);
                 }
                 return bitmap;
             }

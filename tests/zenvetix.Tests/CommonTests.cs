@@ -35,7 +35,7 @@ namespace zenvetix.Tests
                 + "01010"
                 + "1010000" + "1001110" + "1010000" + "1100110" + "1001000" + "1100110"
                 + "101";
-            EAN13 ean13 = new EAN13 { Magnify = 2, Heigth = 40, FontSize = 16 };
+            EAN13 ean13 = new EAN13 { Magnify = 2, Height = 40, FontSize = 16 };
             using (Bitmap bitmap = ean13.GetCodeImage("6923450656181"))
             {
                 int y = 20;
