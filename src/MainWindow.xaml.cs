@@ -62,7 +62,7 @@ namespace zenvetix
                 CefSettings settings = new CefSettings();
                 settings.BrowserSubprocessPath = @"x86\CefSharp.BrowserSubprocess.exe";
                 // 设置缓存目录为软件所在目录下的cache文件夹
-                settings.CachePath = System.AppDomain.CurrentDomain.BaseDirectory + "cache";
+                settings.CachePath = AppDomain.CurrentDomain.BaseDirectory + "cache";
                 // 设置cache目录， 如果目录不存在，那么执行失败，所以需要先创建目录
                 if (!Directory.Exists(settings.CachePath))
                 {
